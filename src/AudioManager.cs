@@ -75,6 +75,6 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public void PlaySound(AudioClip clip){
-			audio.PlayOneShot(clip);
+			if(Sound)audio.PlayOneShot(clip);
 	}
 }
