@@ -25,7 +25,7 @@ public static class Host {
 	public static void Run(string line) {			// one typed command, then the frames after it
 		string[] words = line.Trim().Split(' ', 2);
 		string arg = words.Length > 1 ? words[1] : "";
-		GameObject target = Find(arg), player = Engine.objects.FirstOrDefault(o => o.GetComponent<PlayerController>() != null);
+		GameObject target = Find(arg);
 		if (target == null && words[0] is "press" or "toggle" or "tap" or "hit") Console.WriteLine("nothing named " + arg);
 		else switch (words[0]) {
 		case "press":
@@ -39,6 +39,7 @@ public static class Host {
 			Input.mouseDown = true;
 			break;
 		case "hit":
+			GameObject player = Engine.objects.FirstOrDefault(o => o.GetComponent<PlayerController>() != null);
 			if (player == null || !(target.GetComponent<Collider>() is Collider collider)) break;
 			if (collider.isTrigger) player.SendMessage("OnTriggerEnter", collider);
 			else player.SendMessage("OnCollisionEnter", new Collision { gameObject = target });
