@@ -21,7 +21,7 @@ public class ClearMenu : MonoBehaviour {
 		}else{
 			scoreText.text=PlayerController.levelScore.ToString("0000")+" Yeps";		//will show the Integer value
 			scoreText.fontSize=25;
-			GameManager.instance.CurrentLevelData.ScorePosted();	//	mark the score of this level as posted
+			if(GameManager.gameId!="-1")GameManager.instance.CurrentLevelData.ScorePosted();	//	mark the score of this level as posted, when signed in
 		}
 
 		if(GameManager.instance.nextLevelData.levelID==73){		// checking for the last game level

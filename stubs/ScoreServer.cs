@@ -10,6 +10,7 @@ namespace UnityEngine {
 
 	public class WWW {
 		public string text = "";
+		public string error;			// null: nothing is sent, so nothing fails
 		public WWW(string url, WWWForm form) { Debug.Log("POST " + url + " " + string.Join("&", form.fields)); }
 	}
 }

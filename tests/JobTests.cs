@@ -146,6 +146,7 @@ public class JobTests {
 		Assert.Contains("native ShowInterstatial()", cleared);
 		Assert.Contains("time 1E-05", cleared);
 		Assert.DoesNotContain("POST", cleared);
+		Assert.Equal(0, PlayerPrefs.GetInt("Level1_ScorePosted", 0));		// not sent, so a signed-in clear sends it
 		Assert.Equal(20, PlayerPrefs.GetInt("Level1_Score", 0));
 		Assert.Equal(3, PlayerPrefs.GetInt("Level1_Star", 0));
 		Assert.Equal(0, PlayerPrefs.GetInt("Level2_locked", 1));
