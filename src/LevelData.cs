@@ -41,6 +41,12 @@ public class LevelData{
 		isScoreSubmitted = true;
 	}
 
+	public void ScoreNotPosted()		// the post failed
+	{
+		PlayerPrefs.SetInt(lname+"_ScorePosted",0);
+		isScoreSubmitted = false;
+	}
+
 	public void UnlockLevel() {
 		PlayerPrefs.SetInt(lname + "_locked", 0);
 		isLevelLocked = false;

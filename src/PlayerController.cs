@@ -154,10 +154,7 @@ public class PlayerController : MonoBehaviour {
 					WWW scoreResponse = new WWW(uri,form);      //it contain the response we get from backend
 					yield return scoreResponse;
 					Debug.Log(scoreResponse.text);
-					if(!string.IsNullOrEmpty(scoreResponse.error)){	// not posted: a later clear posts it again
-						PlayerPrefs.SetInt(currentLevel.lname+"_ScorePosted",0);
-						currentLevel.isScoreSubmitted=false;
-					}
+					if(!string.IsNullOrEmpty(scoreResponse.error))currentLevel.ScoreNotPosted();	// a later clear posts it again
 		
 	}
 }
