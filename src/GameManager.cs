@@ -42,7 +42,7 @@ public class GameManager : MonoBehaviour {
 	{
 		CurrentLevelData=lvl;
 		nextLevelData=new LevelData(lvl.levelID+1);
-		Application.LoadLevel(CurrentLevelData.lname);
+		Application.LoadLevel(CurrentLevelData.levelName);
 	}
 	
 	public static void ReqInterAd(string id){				//call jc to Request
